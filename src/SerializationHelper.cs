@@ -1,6 +1,8 @@
 using System;
 using System.Text;
 using System.Net;
+using System.Net.Sockets;
+using System.Runtime.Serialization;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Xml.Serialization;
@@ -18,11 +20,11 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
     {
         private const Int32 NullValue = -1;
 
-        public static object Deserialize(BinaryReader stream)
+        public static object Deserialize(BinaryReader stream, SerializationBinder binder = null)
         {
             if (stream.ReadBoolean())
             {
-                var formatter = new BinaryFormatter();
+                var formatter = new BinaryFormatter { Binder = binder };
                 return formatter.Deserialize(stream.BaseStream);
             }
 
@@ -401,7 +403,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
             {
                 for (var i = 0; i < count; i++)
                 {
-                    ips.Add((IPAddress)Deserialize(stream));
+                    ips.Add((IPAddress)Deserialize(stream, new IpAddressBinder()));
                 }
             }
 
@@ -613,12 +615,12 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
             Int32 size = 0;
             if (payload != null)
             {
-                size = payload.Length;
+                size = length;
             }
             stream.Write(size);
             if (payload != null)
             {
-                stream.Write(payload);
+                stream.Write(payload, 0, length);
             }
         }
 
@@ -1032,6 +1034,19 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
             stream.Write(timeZone.ToSerializedString());
         }
 
+        /// <summary>
+        /// Lets an IP address stream create IP addresses only
+        /// </summary>
+        private class IpAddressBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(IPAddress).FullName) return typeof(IPAddress);
+                if (typeName == typeof(AddressFamily).FullName) return typeof(AddressFamily);
+                throw new SerializationException("Not an IP address: " + typeName);
+            }
+        }
+
         // This class writes indented XML without the XML document declaration.
         private class XmlTextWriterFormattedNoDeclaration : XmlTextWriter
         {
@@ -1052,7 +1067,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
         /// </summary>
         /// <param name="objectToSerialize">Object to be serialized</param>
         /// <param name="type">System type of the object to serialize</param>
-        /// <returns>String with the object serialized as raw XML (without namespace)</returns>
+        /// <returns>String with the object serialized as raw XML (without namespace), or null when it can't be serialized</returns>
         public static string SerializeToCompactXml(object objectToSerialize, Type type)
         {
             var ser = new XmlSerializer(type);
@@ -1076,6 +1091,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
                 }
                 catch (Exception)
                 {
+                    return null;
                 }
 
                 return sb.ToString();

@@ -17,7 +17,10 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
 
         internal SystemErrorException(string message) : this(message, null) { }
 
-        internal SystemErrorException(string message, Exception innerException) : base(message, innerException) { }
+        internal SystemErrorException(string message, Exception innerException, SystemError error = null) : base(message, innerException)
+        {
+            m_error = error;
+        }
     }
     public static class SystemErrorHelper
     {
@@ -63,7 +66,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
 
         public static void ThrowException(this SystemError systemError, string prefixMessage)
         {
-            throw new SystemErrorException((prefixMessage == null ? string.Empty : prefixMessage + Environment.NewLine) + systemError.Print(), new Exception(systemError.ExceptionMessage));
+            throw new SystemErrorException((prefixMessage == null ? string.Empty : prefixMessage + Environment.NewLine) + systemError.Print(), new Exception(systemError.ExceptionMessage), systemError);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Net;
+using System.Runtime.Serialization;
 using System.Xml;
 using Lantedor.LicensePlateManagement.Contracts.DataContracts;
 using Xunit;
@@ -104,12 +105,15 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper.Tests
                 SerializationHelper.Serialize(s, null);
                 SerializationHelper.SerializeIpAddressCollection(s, addresses);
                 SerializationHelper.SerializeIpAddressCollection(s, null);
+                SerializationHelper.SerializeInt32(s, 1);
+                SerializationHelper.Serialize(s, new List<string>());
             });
 
             Assert.Equal(new List<string> { "a", "b" }, SerializationHelper.Deserialize(reader));
             Assert.Null(SerializationHelper.Deserialize(reader));
             Assert.Equal(addresses, SerializationHelper.DeserializeIpAddressCollection(reader));
             Assert.Null(SerializationHelper.DeserializeIpAddressCollection(reader));
+            Assert.Throws<SerializationException>(() => SerializationHelper.DeserializeIpAddressCollection(reader));
         }
 
         [Fact]
@@ -121,6 +125,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper.Tests
             AssertSameProperties(settings, SerializationHelper.Deserialize<PrivacyDataSettings>(xml));
 
             Assert.Null(SerializationHelper.Deserialize<PrivacyDataSettings>("<PrivacyDataSettings>"));
+            Assert.Null(SerializationHelper.SerializeToCompactXml(new ReadData(), typeof(PrivacyDataSettings)));
 
             string unknown = null;
             var withExtra = SerializationHelper.Deserialize<PrivacyDataSettings>(

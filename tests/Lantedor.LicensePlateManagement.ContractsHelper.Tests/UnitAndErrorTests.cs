@@ -82,6 +82,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper.Tests
             var thrown = Assert.Throws<SystemErrorException>(() => fromException.ThrowException("Connecting"));
             Assert.StartsWith("Connecting" + Environment.NewLine + "Entity: " + entity, thrown.Message);
             Assert.Equal("boom", thrown.InnerException.Message);
+            Assert.Equal(entity, SystemErrorHelper.GenerateSystemError(ErrorType.Undefined, Guid.Empty, thrown).Guid);
 
             var inner = new SystemError { ResourceId = 42, Guid = entity, GuidParam = Guid.NewGuid(), ResourceArguments = new[] { "a" }, Origin = new Exception("inner") };
             var copied = SystemErrorHelper.GenerateSystemError(ErrorType.Undefined, Guid.NewGuid(), new SystemErrorException(inner));
