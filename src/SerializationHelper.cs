@@ -399,11 +399,12 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
                 return null;
 
             var ips = new Collection<IPAddress>();
+            var binder = new IpAddressBinder();
             if (count > 0)
             {
                 for (var i = 0; i < count; i++)
                 {
-                    ips.Add((IPAddress)Deserialize(stream, new IpAddressBinder()));
+                    ips.Add((IPAddress)Deserialize(stream, binder));
                 }
             }
 
