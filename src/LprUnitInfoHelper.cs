@@ -114,12 +114,12 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
                     retVal.AppendLine(": ");
                 }
 
-                foreach (var firmwareVersion in lprUnitInfo.ComponentVersionsCompatiblity)
+                foreach (var componentVersion in lprUnitInfo.ComponentVersionsCompatiblity)
                 {
                     // Status is UNKNOWN when the component is not known, otherwise OK or BAD
                     // depending on whether the version is acceptable. Each entry shows type-id,
                     // then the version, then the minimum version.
-                    retVal.AppendLine(string.Format("        {0} - \"{1}\" {2} ({3}), ", firmwareVersion.IsKnownComponent ? (firmwareVersion.IsVersionAcceptable ? "     OK" : "    BAD") : "UNKNOWN", (firmwareVersion.ComponentType + "-" + firmwareVersion.ComponentId), firmwareVersion.Version, firmwareVersion.MinimumVersion));
+                    retVal.AppendLine(string.Format("        {0} - \"{1}\" {2} ({3}), ", componentVersion.IsKnownComponent ? (componentVersion.IsVersionAcceptable ? "     OK" : "    BAD") : "UNKNOWN", (componentVersion.ComponentType + "-" + componentVersion.ComponentId), componentVersion.Version, componentVersion.MinimumVersion));
                 }
             }
 

@@ -82,13 +82,13 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
             var size = stream.ReadInt32();
             if (size > 0)
             {
-                var bytes = new bool[size];
+                var booleans = new bool[size];
                 for (int i = 0; i < size; i++)
                 {
-                    bytes[i] = stream.ReadBoolean();
+                    booleans[i] = stream.ReadBoolean();
                 }
 
-                return bytes;
+                return booleans;
             }
 
             return new bool[0];
