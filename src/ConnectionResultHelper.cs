@@ -15,13 +15,11 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
         public static ConnectionResult Success()
         {
             // Error is set to null so that callers can rely on IsSuccessful alone.
-            var result = new ConnectionResult
+            return new ConnectionResult
             {
                 IsSuccessful = true,
                 Error = null
             };
-
-            return result;
         }
 
         /// <summary>
@@ -33,13 +31,11 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
         {
             // The given error is stored as is, including null, so a failed result may carry no
             // error details.
-            var result = new ConnectionResult
+            return new ConnectionResult
             {
                 IsSuccessful = false,
                 Error = error
             };
-
-            return result;
         }
     }
 }

@@ -24,8 +24,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
             patrollerReadData.CivicNumber = SerializationHelper.DeserializeInt32(stream);
             patrollerReadData.StreetName = SerializationHelper.DeserializeString(stream);
 
-            var cameraOrientation = SerializationHelper.DeserializeInt32(stream);
-            patrollerReadData.CameraOrientation = (Contracts.Enumerations.CameraOrientationType)cameraOrientation;
+            patrollerReadData.CameraOrientation = (Contracts.Enumerations.CameraOrientationType)SerializationHelper.DeserializeInt32(stream);
             patrollerReadData.OverviewOrTireImage = SerializationHelper.DeserializeByteArray(stream);
 
             if (patrollerReadData.OverviewOrTireImage.Length == 0)

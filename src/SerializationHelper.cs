@@ -144,8 +144,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
             var size = stream.ReadInt32();
             if (size > 0)
             {
-                var bytes = stream.ReadBytes(size);
-                return bytes;
+                return stream.ReadBytes(size);
             }
             return new byte[0];
         }
@@ -226,8 +225,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
         /// <returns>Deserialized Guid</returns>
         public static Guid DeserializeGuid(BinaryReader stream)
         {
-            Guid guid = new Guid(stream.ReadBytes(16));
-            return guid;
+            return new Guid(stream.ReadBytes(16));
         }
 
         /// <summary>
@@ -632,11 +630,8 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
         /// <param name="date">Date to serialize</param>
         public static void SerializeDateTime(BinaryWriter stream, DateTime date)
         {
-            var ticks = date.Ticks;
-            var kind = (int)date.Kind;
-
-            stream.Write(kind);
-            stream.Write(ticks);
+            stream.Write((int)date.Kind);
+            stream.Write(date.Ticks);
         }
 
         /// <summary>
@@ -975,8 +970,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
                 }
                 else
                 {
-                    Int32 size = array.Length;
-                    stream.Write(size);
+                    stream.Write(array.Length);
                     foreach (string s in array)
                     {
                         SerializeString(stream, s);

@@ -26,8 +26,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
     {
         public static SystemError GenerateSystemError()
         {
-            var le = new SystemError { ResourceId = -1, ErrorType = ErrorType.Undefined };
-            return le;
+            return new SystemError { ResourceId = -1, ErrorType = ErrorType.Undefined };
         }
 
         public static SystemError GenerateSystemError(ErrorType errorType, Guid guid, Exception origin)
@@ -37,7 +36,7 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
             if (systemErrorException != null)
             {
                 var innerSystemError = systemErrorException.SystemError;
-                var err = new SystemError
+                return new SystemError
                 {
                     ResourceId = innerSystemError.ResourceId,
                     ErrorType = innerSystemError.ErrorType,
@@ -46,17 +45,15 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
                     Origin = innerSystemError.Origin,
                     ResourceArguments = innerSystemError.ResourceArguments
                 };
-                return err;
             }
 
-            var systemError = new SystemError
+            return new SystemError
                 {
                     ResourceId = -1,
                     ErrorType = errorType,
                     Guid = guid,
                     Origin = origin
                 };
-            return systemError;
         }
 
         public static string Print(this SystemError systemError)
