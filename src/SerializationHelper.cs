@@ -1070,11 +1070,6 @@ namespace Lantedor.LicensePlateManagement.ContractsHelper
             var ns = new XmlSerializerNamespaces();
             ns.Add("", "");
 
-            // Configure apperance
-            var xwSettings = new XmlWriterSettings();
-            xwSettings.OmitXmlDeclaration = true;
-            xwSettings.Indent = true;
-
             StringBuilder sb = new StringBuilder();
 
             using (var sw = new StringWriter(sb))
